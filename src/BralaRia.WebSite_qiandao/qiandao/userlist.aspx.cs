@@ -81,7 +81,7 @@ namespace BralaRia.WebSite.qiandao
                 {
                     TextBox3.Text = tositeid;
                 }
-                if (classid != "")
+                if (touserid != "")
                 {
                     TextBox1.Text = touserid;
                 }
@@ -115,7 +115,7 @@ namespace BralaRia.WebSite.qiandao
             {
                 this.ViewState["OrderType"] = ordertype;
             }
-            BralaRia.ClassManager.BLL.wap_qiandao_BLL wap_qiandao = new BralaRia.ClassManager.BLL.wap_qiandao_BLL(InstanceName);
+            BralaRia.ClassManager.BLL.wap_signin_BLL wap_qiandao = new BralaRia.ClassManager.BLL.wap_signin_BLL(InstanceName);
 
             long recordCount = wap_qiandao.GetListCount(strWhere);
             AspNetPager1.RecordCount = Convert.ToInt32(recordCount);
@@ -140,7 +140,7 @@ namespace BralaRia.WebSite.qiandao
                 {
                     TextBox3.Text = tositeid;
                 }
-                if (classid != "")
+                if (touserid != "")
                 {
                     TextBox1.Text = touserid;
                 }
@@ -174,7 +174,7 @@ namespace BralaRia.WebSite.qiandao
             {
                 this.ViewState["OrderType"] = ordertype;
             }
-            BralaRia.ClassManager.BLL.wap_qiandao_BLL wap_qiandao = new BralaRia.ClassManager.BLL.wap_qiandao_BLL(InstanceName);
+            BralaRia.ClassManager.BLL.wap_signin_BLL wap_qiandao = new BralaRia.ClassManager.BLL.wap_signin_BLL(InstanceName);
 
             long recordCount = wap_qiandao.GetListCount(strWhere);
             AspNetPager1.RecordCount = Convert.ToInt32(recordCount);
@@ -222,7 +222,7 @@ namespace BralaRia.WebSite.qiandao
         private string DelRecords()
         {
             string strTip = "";
-            BralaRia.ClassManager.BLL.wap_qiandao_BLL wap_qiandao = new BralaRia.ClassManager.BLL.wap_qiandao_BLL(InstanceName);
+            BralaRia.ClassManager.BLL.wap_signin_BLL wap_qiandao = new BralaRia.ClassManager.BLL.wap_signin_BLL(InstanceName);
             string hidHangBiaoShi = GetRequestValue("hidHangBiaoShis");
             if (hidHangBiaoShi != "")
             {

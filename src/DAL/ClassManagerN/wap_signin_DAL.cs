@@ -511,6 +511,67 @@ namespace BralaRia.ClassManager.DAL
 
             return M_list;
         }
+
+        /// <summary>
+        /// DataSet获取分页数据列表(TableSuffix 分表)
+        /// </summary>
+        public DataSet GetList(long PageSize, long PageIndex, string strWhere, string TableSuffix, string OrderfldName, long TotalCount, int OrderType)
+        {
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("exec UP_GetRecordByPageOrder @tblName,@fldName,@OrderfldName,@StatfldName,@TotalCount,@PageSize,@PageIndex,@IsReCount,@OrderType,@strWhere");
+            SqlParameter[] parameters = {
+					new SqlParameter("@tblName", SqlDbType.VarChar),
+					new SqlParameter("@fldName", SqlDbType.VarChar),
+					new SqlParameter("@OrderfldName", SqlDbType.VarChar),
+					new SqlParameter("@StatfldName", SqlDbType.VarChar),
+					new SqlParameter("@TotalCount", SqlDbType.Int),
+					new SqlParameter("@PageSize", SqlDbType.Int),
+					new SqlParameter("@PageIndex", SqlDbType.Int),
+					new SqlParameter("@IsReCount", SqlDbType.Int),
+					new SqlParameter("@OrderType", SqlDbType.Bit),
+					new SqlParameter("@strWhere", SqlDbType.VarChar)};
+            parameters[0].Value = "wap_qiandao" + TableSuffix;
+            parameters[1].Value = "*";
+            parameters[2].Value = OrderfldName;
+            parameters[3].Value = "";
+            parameters[4].Value = TotalCount;
+            parameters[5].Value = PageSize;
+            parameters[6].Value = PageIndex;
+            parameters[7].Value = 0;
+            parameters[8].Value = OrderType;
+            parameters[9].Value = strWhere;
+            return DbHelperSQL.ExecuteDataset(_ConnStr, CommandType.Text, strSql.ToString(), parameters);
+        }
+
+        /// <summary>
+        /// 删除一条数据
+        /// </summary>
+        public void Delete(long id)
+        {
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("delete from wap_qiandao ");
+            strSql.Append(" where id=@id ");
+            SqlParameter[] parameters = {
+					new SqlParameter("@id", SqlDbType.BigInt)};
+            parameters[0].Value = id;
+            DbHelperSQL.ExecuteScalar(_ConnStr, CommandType.Text, strSql.ToString(), parameters);
+        }
+
+        /// <summary>
+        /// 删除本站的一条数据
+        /// </summary>
+        public void Delete(long id, long siteid)
+        {
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("delete from wap_qiandao ");
+            strSql.Append(" where id=@id and siteid=@siteid ");
+            SqlParameter[] parameters = {
+					new SqlParameter("@id", SqlDbType.BigInt),
+					new SqlParameter("@siteid", SqlDbType.BigInt)};
+            parameters[0].Value = id;
+            parameters[1].Value = siteid;
+            DbHelperSQL.ExecuteScalar(_ConnStr, CommandType.Text, strSql.ToString(), parameters);
+        }
 		#endregion  BasicMethod
 	}
 }

@@ -30,7 +30,7 @@ namespace BralaRia.WebSite.qiandao
 
         public string key = "";
 
-        public List<BralaRia.ClassManager.Model.wap_qiandao_Model> listVo = null;
+        public List<BralaRia.ClassManager.Model.wap_signin_Model> listVo = null;
         public System.Text.StringBuilder strhtml = new System.Text.StringBuilder();
 
         public long kk = 1;
@@ -103,7 +103,7 @@ namespace BralaRia.WebSite.qiandao
                 pageSize = Convert.ToInt32(siteVo.MaxPerPage_Default);
 
                 //实例化信息业务处理BLL
-                wap_qiandao_BLL logic = new wap_qiandao_BLL(InstanceName);
+                wap_signin_BLL logic = new wap_signin_BLL(InstanceName);
 
                 //检查传递过来的 总记录数 
                 if (GetRequestValue("getTotal") != "")

@@ -146,6 +146,30 @@ namespace BralaRia.ClassManager.BLL
 
 
         /// <summary>
+        ///  获取信息分页(DataSet, TableSuffix 分表)
+        /// </summary>
+        public System.Data.DataSet GetList(long PageSize, long PageIndex, string strWhere, string TableSuffix, string OrderfldName, long TotalCount, int OrderType)
+        {
+            return dal.GetList(PageSize, PageIndex, strWhere, TableSuffix, OrderfldName, TotalCount, OrderType);
+        }
+
+        /// <summary>
+        ///  删除
+        /// </summary>
+        public void Delete(long id)
+        {
+            dal.Delete(id);
+        }
+
+        /// <summary>
+        ///  删除本站的
+        /// </summary>
+        public void Delete(long id, long siteid)
+        {
+            dal.Delete(id, siteid);
+        }
+
+        /// <summary>
         ///  获取最新版本
         /// </summary>
         public string NewVer()

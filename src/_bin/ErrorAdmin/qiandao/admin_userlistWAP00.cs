@@ -5,15 +5,12 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using BralaRia.WebSite.PageBase;
 using System.Text;
 using System.Collections.Generic;
 using BralaRia.ClassManager.Model;
 using BralaRia.ClassManager.BLL;
 using BralaRia.ClassManager.Tool;
 using BralaRia.ClassManager;
-using UBBExpand;
-using BralaRia.ClassManager.Expend;
 
 namespace BralaRia.WebSite.qiandao
 {
@@ -28,7 +25,7 @@ namespace BralaRia.WebSite.qiandao
         public string key = "";
         public string ischeck = "";
         public string tositeid = "";
-        public List<wap_qiandao_Model> listVo = null;
+        public List<wap_signin_Model> listVo = null;
 
         public StringBuilder strhtml = new StringBuilder();
         public Int64 kk = 1;
@@ -94,7 +91,7 @@ namespace BralaRia.WebSite.qiandao
             try
             {
                 pageSize = Convert.ToInt32(siteVo.MaxPerPage_Default);
-                wap_qiandao_BLL p = new wap_qiandao_BLL(InstanceName);
+                wap_signin_BLL p = new wap_signin_BLL(InstanceName);
                 //将总数缓存:修复遍历最后一页的奇怪BUG
                 if (GetRequestValue("getTotal") != "")
                 {

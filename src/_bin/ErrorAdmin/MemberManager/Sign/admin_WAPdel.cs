@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using BralaRia.ClassManager.BLL;
 using BralaRia.ClassManager.Model;
 using BralaRia.ClassManager.Tool;
-using UBBExpand;
 using BralaRia.ClassManager;
 using System.Data.SqlClient;
 

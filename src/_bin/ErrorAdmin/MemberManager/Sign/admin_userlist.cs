@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using BralaRia.WebSite.PageBase;
 using BralaRia.WebSite.ExUtility;
 using BralaRia.ClassManager.Tool;
 using BralaRia.ClassManager.BLL;
@@ -127,7 +126,7 @@ namespace BralaRia.WebSite.Signin
                 this.ViewState["OrderType"] = orderby;
             }
 
-            wap_qiandao_BLL p = new wap_qiandao_BLL(InstanceName);
+            wap_signin_BLL p = new wap_signin_BLL(InstanceName);
             long total = p.GetListCount(strWhere);
             AspNetPager1.RecordCount = Convert.ToInt32(total);
             AspNetPager1.PageSize = Convert.ToInt32(this.PageSize);
@@ -190,7 +189,7 @@ namespace BralaRia.WebSite.Signin
                 this.ViewState["OrderType"] = orderby;
             }
 
-            wap_qiandao_BLL p = new wap_qiandao_BLL(InstanceName);
+            wap_signin_BLL p = new wap_signin_BLL(InstanceName);
             long total = p.GetListCount(strWhere);
             AspNetPager1.RecordCount = Convert.ToInt32(total);
             AspNetPager1.PageSize = Convert.ToInt32(this.PageSize);
@@ -239,7 +238,7 @@ namespace BralaRia.WebSite.Signin
         private string DelRecords()
         {
             string strTemp = "";
-            wap_qiandao_BLL p = new wap_qiandao_BLL(InstanceName);
+            wap_signin_BLL p = new wap_signin_BLL(InstanceName);
             string strincludeds = GetRequestValue("hidHangBiaoShis");
             string[] strArray;
             if (strincludeds != "")
