@@ -37,6 +37,11 @@ namespace BralaRia.WebSite
             lang = GetRequestValue("lang");
             http_start = "http://" + Request.ServerVariables["HTTP_HOST"] + "/";
             userVo = MainBll.GetUserVo("sid", GetRequestValue("sid"));
+            if (Request.QueryString["sid"] != null)
+            {
+                //平台登录后 sid 在 cookie 中: 记住链接带来的 sid, 翻页链接不带 sid
+                Response.Cookies["sid"].Value = Request.QueryString["sid"];
+            }
             userid = userVo.userid.ToString();
             siteVo = MainBll.GetUserVo("userid", long.Parse(siteid));
             DataSet ds = DbHelperSQL.ExecuteDataset(MainBll.ConnStr, CommandType.Text, "select top 1 classid,classname,adminusername,position,siteimg,total from [class] where classid=@classid and siteid=@siteid", new SqlParameter("@classid", id), new SqlParameter("@siteid", long.Parse(siteid)));
