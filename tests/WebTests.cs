@@ -54,17 +54,14 @@ public class WebTests : IClassFixture<WebFixture>
     }
 
     /// <summary>GET (or POST with form fields) of a page; null while the site does not answer.</summary>
-    public static string Get(string page, out string location, string form = null, string cookie = null)
+    public static string Get(string page, out string location, string form = null, CookieContainer cookies = null)
     {
         location = null;
         try
         {
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create(page.StartsWith("http") ? page : WebFixture.Url + page);
             req.AllowAutoRedirect = false;
-            if (cookie != null)
-            {
-                req.Headers.Add("Cookie", cookie);
-            }
+            req.CookieContainer = cookies;
             if (form != null)
             {
                 req.Method = "POST";
@@ -88,22 +85,26 @@ public class WebTests : IClassFixture<WebFixture>
         }
     }
 
-    private static string Get(string page)
+    private static string Get(string page, CookieContainer cookies = null)
     {
         string location;
-        return Get(page, out location);
+        return Get(page, out location, null, cookies);
     }
 
     /// <summary>A post-back of the page's form, with its hidden fields and the given ones.</summary>
-    private static string PostBack(string page, string html, string fields)
+    private static string PostBack(string page, string html, string fields, CookieContainer cookies = null)
     {
         StringBuilder form = new StringBuilder(fields);
         foreach (Match m in Regex.Matches(html, "name=\"(__\\w+)\"[^>]*value=\"([^\"]*)\""))
         {
+            if (fields.Contains(m.Groups[1].Value + "="))
+            {
+                continue;
+            }
             form.Append("&" + m.Groups[1].Value + "=" + Uri.EscapeDataString(WebUtility.HtmlDecode(m.Groups[2].Value)));
         }
         string location;
-        return Get(page, out location, form.ToString());
+        return Get(page, out location, form.ToString(), cookies);
     }
 
     private static string Id(string content)
@@ -133,14 +134,15 @@ public class WebTests : IClassFixture<WebFixture>
     [Fact]
     public void WapListShowsItsOwnSiteSearchedAndPaged()
     {
-        string page1 = Get("admin_userlistWAP.aspx?siteid=1000&classid=0&sid=sid1001");
+        CookieContainer cookies = new CookieContainer();
+        string page1 = Get("admin_userlistWAP.aspx?siteid=1000&classid=0&sid=sid1001", cookies);
         Assert.Contains("早安", page1);
         Assert.Contains("签到二", page1);
         Assert.DoesNotContain("签到一", page1);
         Assert.DoesNotContain("二站", page1);
         string next = WebUtility.HtmlDecode(Regex.Match(page1, "href=\"([^\"]*page=2)\"").Groups[1].Value);
-        string location;
-        Assert.Contains("签到一", Get(next, out location, null, "sid=sid1001"));
+        Assert.DoesNotContain("&sid=", next);
+        Assert.Contains("签到一", Get(next, cookies));
         string search = Get("admin_userlistWAP.aspx?action=class&siteid=1000&classid=0&sid=sid1000&key=" + Uri.EscapeDataString("早安"));
         Assert.Contains("早安", search);
         Assert.DoesNotContain("签到二", search);
@@ -200,15 +202,31 @@ public class WebTests : IClassFixture<WebFixture>
         string search = PostBack("userlist.aspx?sid=sid1000", page, "TextBox1=&TextBox2=" + Uri.EscapeDataString("早安") + "&bt_DoSearch=x");
         Assert.Contains("早安", search);
         Assert.DoesNotContain("签到一", search);
+        string byId = PostBack("userlist.aspx?sid=sid1000", page, "__EVENTTARGET=" + Uri.EscapeDataString("DataGrid1$ctl00$ctl00"));
+        Assert.True(byId.IndexOf("早安") < byId.IndexOf("签到一"));
+        string byIdAgain = PostBack("userlist.aspx?sid=sid1000", byId, "__EVENTTARGET=" + Uri.EscapeDataString("DataGrid1$ctl00$ctl00"));
+        Assert.True(byIdAgain.IndexOf("签到一") < byIdAgain.IndexOf("早安"));
         string ids = Id("签到一") + "," + Id("早安");
         PostBack("userlist.aspx?sid=sid1000", page, "CommandType=uncheck&hidHangBiaoShis=" + ids);
         Assert.Equal("2", Sql("select count(*) from wap_qiandao where ischeck=1 and id in (" + ids + ")"));
         PostBack("userlist.aspx?sid=sid1000", page, "CommandType=check&hidHangBiaoShis=" + ids);
         Assert.Equal("0", Sql("select count(*) from wap_qiandao where ischeck=1 and id in (" + ids + ")"));
+        Sql("insert into wap_qiandao (siteid,userid,content,date,ischeck) values (1000,1000,'删三','2020-01-01',0),(2000,2000,'删四','2020-01-01',0)");
+        PostBack("userlist.aspx?sid=sid1000", page, "CommandType=del&hidHangBiaoShis=" + Id("删三") + "," + Id("删四"));
+        Assert.Equal("", Id("删三"));
+        Assert.NotEqual("", Id("删四"));
+        Sql("delete from wap_qiandao where content='删四'");
         string user = Get("userlist.aspx?sid=sid1000&touserid=1001");
         Assert.Contains("value=\"1001\"", user);
         Assert.DoesNotContain("签到二", user);
         Assert.Contains("alert('请在转到处输入数值！')", PostBack("userlist.aspx?sid=sid1000", page, "tb_page=x&tb_pagecount=20&bt_go=GO"));
+        CookieContainer session = new CookieContainer();
+        string page2 = PostBack("userlist.aspx?sid=sid1000", Get("userlist.aspx?sid=sid1000", session), "tb_page=2&tb_pagecount=2&bt_go=GO", session);
+        Assert.Contains("签到一", page2);
+        Assert.DoesNotContain("早安", page2);
+        string page1 = PostBack("userlist.aspx?sid=sid1000", page2, "__EVENTTARGET=AspNetPager1&__EVENTARGUMENT=1", session);
+        Assert.Contains("早安", page1);
+        Assert.DoesNotContain("签到一", page1);
         Assert.Contains("您没有权限", Get("userlist.aspx?sid=nobody"));
     }
 
