@@ -54,15 +54,11 @@ public class BllTests
         Assert.Equal(new long[] { 1000, 1001 }, bll.GetList(2, "siteid=1000", "id desc").Select(m => m.userid));
         Assert.Equal("二号站", bll.GetList(0, "siteid=2000", "").Single().content);
         Assert.Null(bll.GetList(1, "siteid=9", "id"));
-        wap_signin_Model_Hot(bll.GetListHot(1, "siteid=1000", "Total desc").Single());
-        Assert.Equal(2, bll.GetListCount("siteid=1000"));
-        Assert.Equal(1, bll.GetListCount2("Total>2"));
-    }
-
-    private static void wap_signin_Model_Hot(BralaRia.ClassManager.Model.wap_signin_Model hot)
-    {
+        BralaRia.ClassManager.Model.wap_signin_Model hot = bll.GetListHot(1, "siteid=1000", "Total desc").Single();
         Assert.Equal(1000, hot.userid);
         Assert.Equal(5, hot.Total);
+        Assert.Equal(2, bll.GetListCount("siteid=1000"));
+        Assert.Equal(1, bll.GetListCount2("Total>2"));
     }
 
     [Fact]

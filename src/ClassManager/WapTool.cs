@@ -14,7 +14,7 @@ namespace BralaRia.ClassManager.Tool
         /// </summary>
         public static long CheckCurrpage(long total, long pageSize, long CurrentPage)
         {
-            long pages = (total + pageSize - 1) / pageSize;
+            long pages = PageCount(total, pageSize);
             if (CurrentPage > pages)
             {
                 CurrentPage = pages;
@@ -27,7 +27,7 @@ namespace BralaRia.ClassManager.Tool
         /// </summary>
         public static string GetPageLinkShowTOP(string ver, string lang, long total, long pageSize, long CurrentPage, string linkURL)
         {
-            long pages = (total + pageSize - 1) / pageSize;
+            long pages = PageCount(total, pageSize);
             string str = "";
             if (CurrentPage < pages)
             {
@@ -45,8 +45,13 @@ namespace BralaRia.ClassManager.Tool
         /// </summary>
         public static string GetPageLink(string ver, string lang, long total, long pageSize, long CurrentPage, string linkURL)
         {
-            long pages = Math.Max((total + pageSize - 1) / pageSize, 1);
+            long pages = Math.Max(PageCount(total, pageSize), 1);
             return GetPageLinkShowTOP(ver, lang, total, pageSize, CurrentPage, linkURL) + CurrentPage + "/" + pages + "页 共" + total + "条";
+        }
+
+        private static long PageCount(long total, long pageSize)
+        {
+            return (total + pageSize - 1) / pageSize;
         }
 
         /// <summary>
