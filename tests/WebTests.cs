@@ -209,9 +209,13 @@ public class WebTests : IClassFixture<WebFixture>
         string ids = Id("签到一") + "," + Id("早安");
         PostBack("userlist.aspx?sid=sid1000", page, "CommandType=uncheck&hidHangBiaoShis=" + ids);
         Assert.Equal("2", Sql("select count(*) from wap_qiandao where ischeck=1 and id in (" + ids + ")"));
-        PostBack("userlist.aspx?sid=sid1000", page, "CommandType=check&hidHangBiaoShis=" + ids);
+        Sql("update wap_qiandao set ischeck=1 where content='二站'");
+        PostBack("userlist.aspx?sid=sid1000", page, "CommandType=check&hidHangBiaoShis=" + ids + "," + Id("二站"));
         Assert.Equal("0", Sql("select count(*) from wap_qiandao where ischeck=1 and id in (" + ids + ")"));
+        Assert.Equal("1", Sql("select ischeck from wap_qiandao where content='二站'"));
         Sql("insert into wap_qiandao (siteid,userid,content,date,ischeck) values (1000,1000,'删三','2020-01-01',0),(2000,2000,'删四','2020-01-01',0)");
+        Assert.Contains("您没有权限", PostBack("userlist.aspx?sid=nobody", page, "CommandType=del&hidHangBiaoShis=" + Id("删三")));
+        Assert.NotEqual("", Id("删三"));
         PostBack("userlist.aspx?sid=sid1000", page, "CommandType=del&hidHangBiaoShis=" + Id("删三") + "," + Id("删四"));
         Assert.Equal("", Id("删三"));
         Assert.NotEqual("", Id("删四"));
@@ -236,9 +240,19 @@ public class WebTests : IClassFixture<WebFixture>
         string page = Get("admin_userlist.aspx?sid=sid00");
         Assert.Contains("二站", page);
         Assert.Contains("签到一", page);
-        string site = PostBack("admin_userlist.aspx?sid=sid00", page, "TextBox3=2000&TextBox1=&TextBox2=&bt_DoSearch=x");
+        string preset = Get("admin_userlist.aspx?sid=sid00&tositeid=1000");
+        Assert.DoesNotContain("二站", preset);
+        string site = PostBack("admin_userlist.aspx?sid=sid00&tositeid=1000", preset, "TextBox3=2000&TextBox1=&TextBox2=&bt_DoSearch=x");
         Assert.Contains("二站", site);
         Assert.DoesNotContain("签到一", site);
+        string sorted = PostBack("admin_userlist.aspx?sid=sid00&tositeid=1000", site, "TextBox3=2000&TextBox1=&TextBox2=&__EVENTTARGET=" + Uri.EscapeDataString("DataGrid1$ctl00$ctl00"));
+        Assert.Contains("二站", sorted);
+        Assert.DoesNotContain("签到一", sorted);
+        string typo = PostBack("admin_userlist.aspx?sid=sid00", page, "TextBox3=x&TextBox1=&TextBox2=&bt_DoSearch=x");
+        Assert.Contains("value=\"查询\"", typo);
+        Assert.DoesNotContain("签到一", typo);
+        Assert.Contains("您没有权限", PostBack("admin_userlist.aspx?sid=sid1000", page, "CommandType=del&hidHangBiaoShis=" + Id("二站")));
+        Assert.NotEqual("", Id("二站"));
         Assert.Contains("您没有权限", Get("admin_userlist.aspx?sid=sid1000"));
     }
 }

@@ -31,10 +31,9 @@ namespace BralaRia.WebSite.qiandao
         protected void Page_Load(object sender, System.EventArgs e)
         {
             DateTime CurrTime = DateTime.Now;
+			base.IsCheckManagerLvl("|00|01|03|", "", "");
             if (!this.Page.IsPostBack)
             {
-				base.IsCheckManagerLvl("|00|01|03|", "", "");
-
 				bindData();
             }
             TextBox3.Visible = false;
@@ -81,7 +80,7 @@ namespace BralaRia.WebSite.qiandao
                 {
                     TextBox3.Text = tositeid;
                 }
-                if (touserid != "")
+                if (touserid != "" && !IsPostBack)
                 {
                     TextBox1.Text = touserid;
                 }
@@ -140,7 +139,7 @@ namespace BralaRia.WebSite.qiandao
                 {
                     TextBox3.Text = tositeid;
                 }
-                if (touserid != "")
+                if (touserid != "" && !IsPostBack)
                 {
                     TextBox1.Text = touserid;
                 }
@@ -261,8 +260,9 @@ namespace BralaRia.WebSite.qiandao
                         conn.Open();
                         for (int i = 0; i < strgid.Length; i++)
                         {
-                            SqlCommand cmd = new SqlCommand("update wap_qiandao set ischeck=0 where id=@id", conn);
+                            SqlCommand cmd = new SqlCommand("update wap_qiandao set ischeck=0 where id=@id and siteid=@siteid", conn);
                             cmd.Parameters.AddWithValue("@id", strgid[i].ToString());
+                            cmd.Parameters.AddWithValue("@siteid", long.Parse(SiteId));
                             cmd.ExecuteNonQuery();
                         }
                         conn.Close();
@@ -292,8 +292,9 @@ namespace BralaRia.WebSite.qiandao
                         conn.Open();
                         for (int i = 0; i < strgid.Length; i++)
                         {
-                            SqlCommand cmd = new SqlCommand("update wap_qiandao set ischeck=1 where id=@id", conn);
+                            SqlCommand cmd = new SqlCommand("update wap_qiandao set ischeck=1 where id=@id and siteid=@siteid", conn);
                             cmd.Parameters.AddWithValue("@id", strgid[i].ToString());
+                            cmd.Parameters.AddWithValue("@siteid", long.Parse(SiteId));
                             cmd.ExecuteNonQuery();
                         }
                         conn.Close();

@@ -44,9 +44,9 @@ namespace BralaRia.WebSite.Signin
         {
             DateTime dtBegin = DateTime.Now;
 
+            IsCheckManagerLvl("|00|", "", "");
             if (!Page.IsPostBack)
             {
-                IsCheckManagerLvl("|00|", "", "");
                 bindData();
             }
 
@@ -87,23 +87,27 @@ namespace BralaRia.WebSite.Signin
                 tositeid = GetRequestValue("tositeid");
                 touserid = GetRequestValue("touserid");
                 strWhere = " 1=1";
-                if (tositeid != "")
+                if (tositeid != "" && !IsPostBack)
                 {
                     this.TextBox3.Text = tositeid;
                 }
-                if (touserid != "")
+                if (touserid != "" && !IsPostBack)
                 {
                     this.TextBox1.Text = touserid;
                 }
 
                 if (TextBox3.Text.Trim() != "")
                 {
-                    strWhere = strWhere + " and siteid = " + long.Parse(TextBox3.Text.Trim());
+                    long searchSiteId;
+                    long.TryParse(TextBox3.Text.Trim(), out searchSiteId);
+                    strWhere = strWhere + " and siteid = " + searchSiteId;
                 }
 
                 if (TextBox1.Text.Trim() != "")
                 {
-                    strWhere = strWhere + " and userid = " + long.Parse(TextBox1.Text.Trim());
+                    long searchUserId;
+                    long.TryParse(TextBox1.Text.Trim(), out searchUserId);
+                    strWhere = strWhere + " and userid = " + searchUserId;
                 }
 
                 if (TextBox2.Text.Trim() != "")
@@ -150,23 +154,27 @@ namespace BralaRia.WebSite.Signin
                 tositeid = GetRequestValue("tositeid");
                 touserid = GetRequestValue("touserid");
                 strWhere = " 1=1";
-                if (tositeid != "")
+                if (tositeid != "" && !IsPostBack)
                 {
                     this.TextBox3.Text = tositeid;
                 }
-                if (touserid != "")
+                if (touserid != "" && !IsPostBack)
                 {
                     this.TextBox1.Text = touserid;
                 }
 
                 if (TextBox3.Text.Trim() != "")
                 {
-                    strWhere = strWhere + " and siteid = " + long.Parse(TextBox3.Text.Trim());
+                    long searchSiteId;
+                    long.TryParse(TextBox3.Text.Trim(), out searchSiteId);
+                    strWhere = strWhere + " and siteid = " + searchSiteId;
                 }
 
                 if (TextBox1.Text.Trim() != "")
                 {
-                    strWhere = strWhere + " and userid = " + long.Parse(TextBox1.Text.Trim());
+                    long searchUserId;
+                    long.TryParse(TextBox1.Text.Trim(), out searchUserId);
+                    strWhere = strWhere + " and userid = " + searchUserId;
                 }
 
                 if (TextBox2.Text.Trim() != "")
