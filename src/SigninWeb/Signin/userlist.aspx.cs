@@ -60,8 +60,8 @@ namespace BralaRia.WebSite.qiandao
             domain = Domain;
 
             DateTime CurrTime1 = DateTime.Now;
-            TimeSpan uNp = CurrTime1 - CurrTime;
-            loadpagetime = uNp.TotalMilliseconds.ToString();
+            TimeSpan spantime = CurrTime1 - CurrTime;
+            loadpagetime = spantime.TotalMilliseconds.ToString();
         }
 
 
@@ -248,10 +248,10 @@ namespace BralaRia.WebSite.qiandao
         private string CheckRecords()
         {
             string error = "";
-            string s1 = GetRequestValue("hidHangBiaoShis");
-            if (s1 != "")
+            string hidHangBiaoShi = GetRequestValue("hidHangBiaoShis");
+            if (hidHangBiaoShi != "")
             {
-                string[] strgid = s1.Split(',');
+                string[] strgid = hidHangBiaoShi.Split(',');
                 if (strgid != null && strgid.Length > 0)
                 {
                     try
@@ -280,10 +280,10 @@ namespace BralaRia.WebSite.qiandao
         private string UnCheckRecords()
         {
             string error = "";
-            string s1 = GetRequestValue("hidHangBiaoShis");
-            if (s1 != "")
+            string hidHangBiaoShi = GetRequestValue("hidHangBiaoShis");
+            if (hidHangBiaoShi != "")
             {
-                string[] strgid = s1.Split(',');
+                string[] strgid = hidHangBiaoShi.Split(',');
                 if (strgid != null && strgid.Length > 0)
                 {
                     try
@@ -314,10 +314,10 @@ namespace BralaRia.WebSite.qiandao
             string error = "";
             try
             {
-                string a = GetRequestValue("hidHangBiaoShis");
-                if (a != "")
+                string ids = GetRequestValue("hidHangBiaoShis");
+                if (ids != "")
                 {
-                    Response.Redirect("admin_guestlist.aspx?id=" + a);
+                    Response.Redirect("admin_guestlist.aspx?id=" + ids);
                 }
             }
             catch (Exception eR)

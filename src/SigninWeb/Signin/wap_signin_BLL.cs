@@ -34,25 +34,25 @@ namespace BralaRia.ClassManager.BLL
         /// <summary>
         ///  签到统计 全站
         /// </summary>
-        public wap_signin_Model TotalSignin(long idnum)
+        public wap_signin_Model TotalSignin(long userid)
         {
-            return dal.TotalSignin(idnum);
+            return dal.TotalSignin(userid);
         }
 
         /// <summary>
         ///  统计相同的签到姓名
         /// </summary>
-        public wap_signin_Model_Total TotalSignins(long idnum)
+        public wap_signin_Model_Total TotalSignins(long userid)
         {
-            return dal.TotalSignins(idnum);
+            return dal.TotalSignins(userid);
         }
 
         /// <summary>
         ///  统计相同的签到姓名2
         /// </summary>
-        public wap_signin_Model_Total TotalSignins2(long idnum)
+        public wap_signin_Model_Total TotalSignins2(long userid)
         {
-            return dal.TotalSignins2(idnum);
+            return dal.TotalSignins2(userid);
         }
 
         /// <summary>
