@@ -306,7 +306,6 @@ namespace BralaRia.ClassManager.DAL
         public BralaRia.ClassManager.Model.wap_signin_Model DayStar(long siteid)
         {
             StringBuilder strSql = new StringBuilder();
-            DateTime nowTime = System.DateTime.Now;
             strSql.Append("select top 1 userid from wap_qiandao ");
             strSql.Append(" where DateDiff(dd,date,getdate())=0 and siteid=@siteid order by id asc ");
             SqlParameter[] parameters = {
@@ -334,7 +333,6 @@ namespace BralaRia.ClassManager.DAL
         public BralaRia.ClassManager.Model.wap_signin_Model DoTodaySign(long userid)
         {
             StringBuilder strSql = new StringBuilder();
-            DateTime nowTime = System.DateTime.Now;
             strSql.Append("select top 1 id from wap_qiandao ");
             strSql.Append(" where DateDiff(dd,date,getdate())=0 and userid=@userid ");
             SqlParameter[] parameters = {

@@ -258,7 +258,7 @@ namespace BralaRia.WebSite.Signin
                     {
                         for (int i = 0; i < strArray.Length; i++)
                         {
-                            p.Delete(Convert.ToInt64(strArray[i].ToString()));
+                            p.Delete(Convert.ToInt64(strArray[i]));
                         }
                     }
                     catch (Exception e)
@@ -287,7 +287,7 @@ namespace BralaRia.WebSite.Signin
                         myConnection.Open();
                         for (int i = 0; i < strArray.Length; i++)
                         {
-                            string sql = "update wap_qiandao set ischeck=0 where id=" + Convert.ToInt64(strArray[i].ToString());
+                            string sql = "update wap_qiandao set ischeck=0 where id=" + Convert.ToInt64(strArray[i]);
                             System.Data.SqlClient.SqlCommand myCommand = new System.Data.SqlClient.SqlCommand(sql, myConnection);
                             myCommand.ExecuteNonQuery();
                         }
@@ -319,7 +319,7 @@ namespace BralaRia.WebSite.Signin
                         myConnection.Open();
                         for (int i = 0; i < strArray.Length; i++)
                         {
-                            string sql = "update wap_qiandao set ischeck=1 where id=" + Convert.ToInt64(strArray[i].ToString());
+                            string sql = "update wap_qiandao set ischeck=1 where id=" + Convert.ToInt64(strArray[i]);
                             System.Data.SqlClient.SqlCommand myCommand = new System.Data.SqlClient.SqlCommand(sql, myConnection);
                             myCommand.ExecuteNonQuery();
                         }

@@ -232,7 +232,7 @@ namespace BralaRia.WebSite.qiandao
                     {
                         for (int i = 0; i < strgid.Length; i++)
                         {
-                            wap_qiandao.Delete(System.Convert.ToInt64(strgid[i].ToString()), long.Parse(SiteId));
+                            wap_qiandao.Delete(System.Convert.ToInt64(strgid[i]), long.Parse(SiteId));
                         }
                     }
                     catch (Exception ex)
@@ -261,7 +261,7 @@ namespace BralaRia.WebSite.qiandao
                         for (int i = 0; i < strgid.Length; i++)
                         {
                             SqlCommand cmd = new SqlCommand("update wap_qiandao set ischeck=0 where id=@id and siteid=@siteid", conn);
-                            cmd.Parameters.AddWithValue("@id", strgid[i].ToString());
+                            cmd.Parameters.AddWithValue("@id", strgid[i]);
                             cmd.Parameters.AddWithValue("@siteid", long.Parse(SiteId));
                             cmd.ExecuteNonQuery();
                         }
@@ -293,7 +293,7 @@ namespace BralaRia.WebSite.qiandao
                         for (int i = 0; i < strgid.Length; i++)
                         {
                             SqlCommand cmd = new SqlCommand("update wap_qiandao set ischeck=1 where id=@id and siteid=@siteid", conn);
-                            cmd.Parameters.AddWithValue("@id", strgid[i].ToString());
+                            cmd.Parameters.AddWithValue("@id", strgid[i]);
                             cmd.Parameters.AddWithValue("@siteid", long.Parse(SiteId));
                             cmd.ExecuteNonQuery();
                         }

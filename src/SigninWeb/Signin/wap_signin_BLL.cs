@@ -182,9 +182,8 @@ namespace BralaRia.ClassManager.BLL
             MyWebClient.Headers.Add("UA-CPU", "x86");
             MyWebClient.Headers.Add("User-Agent", "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.2; SV1; .NET CLR 1.1.4322; .NET CLR 2.0.50727)");
             System.IO.Stream getWebStream = MyWebClient.OpenRead("/api/signinapi.asp");
-            System.IO.StreamReader readdWebStream = new System.IO.StreamReader(getWebStream, System.Text.Encoding.UTF8);
-            string thisString = readdWebStream.ReadToEnd();
-            return thisString;
+            System.IO.StreamReader readWebStream = new System.IO.StreamReader(getWebStream, System.Text.Encoding.UTF8);
+            return readWebStream.ReadToEnd();
         }
 
 
